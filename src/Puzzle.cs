@@ -237,6 +237,7 @@ public class Puzzle : MonoBehaviour, IPuzzleCellLookup
         _cells.Length != cellCount)
     {
       _cells = new PuzzleCell[cellCount];
+      _cellsReadOnly = null;
     }
 
     if (_cellsReadOnly == null)
