@@ -38,14 +38,11 @@ namespace UnityEngine
         Loading = false;
       }
 
-      foreach (var gameObject in GameObject.All.ToArray())
+      foreach (var behaviour in Object.FindObjectsOfType<MonoBehaviour>())
       {
-        foreach (var component in gameObject.Components.ToArray())
+        if (behaviour.gameObject.activeSelf)
         {
-          if (gameObject.activeSelf)
-          {
-            Enable(component);
-          }
+          Enable(behaviour);
         }
       }
     }
