@@ -14,7 +14,6 @@ public sealed class PuzzleEditor : MonoBehaviour
   //-------------------------------------------------------------------------------
   void Update()
   {
-    var ground = new Plane(Vector3.forward, 0.0f);
   }
 
   //-------------------------------------------------------------------------------

@@ -232,13 +232,6 @@ namespace UnityEngine
     public float distance;
 
     //-------------------------------------------------------------------------------
-    public Plane(Vector3 inNormal, float d)
-    {
-      this.normal = inNormal;
-      this.distance = d;
-    }
-
-    //-------------------------------------------------------------------------------
     public Plane(Vector3 inNormal, Vector3 inPoint)
     {
       this.normal = inNormal;
