@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 8, 9 and 10: starting a game, the tiles' visuals, the board's calls and its editor grid.
+/// Starting a game, the tiles' visuals, the board's calls and its editor grid.
 /// </summary>
 public sealed class BoardTests : GameTest
 {

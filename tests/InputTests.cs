@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 5, 6 and 7: the keyboard, touch and the board editor, and the rules they rest on.
+/// The keyboard, touch and the board editor, and the rules they rest on.
 /// </summary>
 public sealed class InputTests : GameTest
 {

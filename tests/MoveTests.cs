@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 2, moving the tiles, and the rules it rests on.
+/// Moving the tiles and the rules it rests on.
 /// </summary>
 public sealed class MoveTests : GameTest
 {

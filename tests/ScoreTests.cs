@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 3 and 4, the score, the high score and game over, and the rules they rest on.
+/// The score, the high score and game over, and the rules they rest on.
 /// </summary>
 public sealed class ScoreTests : GameTest
 {
